@@ -97,10 +97,10 @@ namespace Selmetra.iContDFe.ServiceBus.Teste.Tests
             }
             var bytes = formato == "radBase64" ? Convert.FromBase64String((string)documento) : documento.ToObject<byte[]>();
             if (zip)
-                using (var zip = new GZipStream(new MemoryStream(bytes), CompressionMode.Decompress))
+                using (var gzip = new GZipStream(new MemoryStream(bytes), CompressionMode.Decompress))
                 using (var descompactado = new MemoryStream())
                 {
-                    zip.CopyTo(descompactado);
+                    gzip.CopyTo(descompactado);
                     bytes = descompactado.ToArray();
                 }
             Assert.Equal(File.ReadAllText(arquivo), Encoding.UTF8.GetString(bytes));
