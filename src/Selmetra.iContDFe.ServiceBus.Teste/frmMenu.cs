@@ -159,15 +159,15 @@ namespace Selmetra.iContDFe.ServiceBus.Teste
 
         void BtnSendXMLClick(object sender, EventArgs e)
         {
-            this.EnviarMensagem(this.GetMessage());
+            this.EnviarMensagem(this.GetMessage);
         }
 
         void BtnPostTextBoxClick(object sender, EventArgs e)
         {
-            this.EnviarMensagem(txtRetorno.Text);
+            this.EnviarMensagem(() => txtRetorno.Text);
         }
 
-        void EnviarMensagem(string mensagem)
+        void EnviarMensagem(Func<string> mensagem)
         {
             try
             {
@@ -177,7 +177,7 @@ namespace Selmetra.iContDFe.ServiceBus.Teste
                     post.Encoding = Encoding.UTF8;
                     post.Headers.Add("Content-Type", "application/json");
                     post.Headers.Add("IdKeyEmpresa", txtIdKeyEmpresa.Text);
-                    txtRetorno.Text = FormatJson(post.UploadString(uri, mensagem));
+                    txtRetorno.Text = FormatJson(post.UploadString(uri, mensagem()));
                 }
             }
             catch (ApplicationException erro)
@@ -267,7 +267,7 @@ namespace Selmetra.iContDFe.ServiceBus.Teste
                             indices.Add(new int[] { i, 0, 1, 1 });
                             break;
                     }
-                inQuotes = (c == '\"') ? !inQuotes : inQuotes;
+                inQuotes = (c == '\"' && !escaped) ? !inQuotes : inQuotes;
                 escaped = (c == '\\') ? !escaped : false;
             }
 
@@ -299,14 +299,14 @@ namespace Selmetra.iContDFe.ServiceBus.Teste
         private static string GetHmacMD5(string valor, string chave)
         {
            
-                return GetHmacMD5(Encoding.ASCII.GetBytes(valor), chave);
+                return GetHmacMD5(Encoding.UTF8.GetBytes(valor), chave);
 
         }
 
         private static string GetHmacMD5(byte[] valor, string chave)
         {
         
-                System.Security.Cryptography.HMACMD5 myhmacMD5 = new System.Security.Cryptography.HMACMD5(Encoding.ASCII.GetBytes(chave));
+                System.Security.Cryptography.HMACMD5 myhmacMD5 = new System.Security.Cryptography.HMACMD5(Encoding.UTF8.GetBytes(chave));
                 var hashValue = myhmacMD5.ComputeHash(valor);
 
                 return hashValue.Aggregate("", (current, bit) => current + bit.ToString("x2"));
@@ -317,13 +317,13 @@ namespace Selmetra.iContDFe.ServiceBus.Teste
         private static string GetHmacSHA1(string valor, string chave)
         {
         
-                return GetHmacSHA1(Encoding.ASCII.GetBytes(valor), chave);
+                return GetHmacSHA1(Encoding.UTF8.GetBytes(valor), chave);
         }
 
         private static string GetHmacSHA1(byte[] valor, string chave)
         {
         
-                System.Security.Cryptography.HMACSHA1 myhmacSHA1 = new System.Security.Cryptography.HMACSHA1(Encoding.ASCII.GetBytes(chave), true);
+                System.Security.Cryptography.HMACSHA1 myhmacSHA1 = new System.Security.Cryptography.HMACSHA1(Encoding.UTF8.GetBytes(chave), true);
                 var hashValue = myhmacSHA1.ComputeHash(valor);
 
                 return hashValue.Aggregate("", (current, bit) => current + bit.ToString("x2"));
@@ -334,14 +334,14 @@ namespace Selmetra.iContDFe.ServiceBus.Teste
         private static string GetHmacSHA256(string valor, string chave)
         {
    
-                return GetHmacSHA256(Encoding.ASCII.GetBytes(valor), chave);
+                return GetHmacSHA256(Encoding.UTF8.GetBytes(valor), chave);
         
         }
 
         private static string GetHmacSHA256(byte[] valor, string chave)
         {
     
-                System.Security.Cryptography.HMACSHA256 myhmacSHA256 = new System.Security.Cryptography.HMACSHA256(Encoding.ASCII.GetBytes(chave));
+                System.Security.Cryptography.HMACSHA256 myhmacSHA256 = new System.Security.Cryptography.HMACSHA256(Encoding.UTF8.GetBytes(chave));
                 var hashValue = myhmacSHA256.ComputeHash(valor);
 
                 return hashValue.Aggregate("", (current, bit) => current + bit.ToString("x2"));
@@ -351,14 +351,14 @@ namespace Selmetra.iContDFe.ServiceBus.Teste
         private static string GetHmacSHA384(string valor, string chave)
         {
         
-                return GetHmacSHA384(Encoding.ASCII.GetBytes(valor), chave);
+                return GetHmacSHA384(Encoding.UTF8.GetBytes(valor), chave);
 
         }
 
         private static string GetHmacSHA384(byte[] valor, string chave)
         {
           
-                System.Security.Cryptography.HMACSHA384 myhmacSHA384 = new System.Security.Cryptography.HMACSHA384(Encoding.ASCII.GetBytes(chave));
+                System.Security.Cryptography.HMACSHA384 myhmacSHA384 = new System.Security.Cryptography.HMACSHA384(Encoding.UTF8.GetBytes(chave));
                 var hashValue = myhmacSHA384.ComputeHash(valor);
 
                 return hashValue.Aggregate("", (current, bit) => current + bit.ToString("x2"));
@@ -368,14 +368,14 @@ namespace Selmetra.iContDFe.ServiceBus.Teste
         private static string GetHmacSHA512(string valor, string chave)
         {
    
-                return GetHmacSHA512(Encoding.ASCII.GetBytes(valor), chave);
+                return GetHmacSHA512(Encoding.UTF8.GetBytes(valor), chave);
 
         }
 
         private static string GetHmacSHA512(byte[] valor, string chave)
         {
 
-            System.Security.Cryptography.HMACSHA512 myhmacSHA512 = new System.Security.Cryptography.HMACSHA512(Encoding.ASCII.GetBytes(chave));
+            System.Security.Cryptography.HMACSHA512 myhmacSHA512 = new System.Security.Cryptography.HMACSHA512(Encoding.UTF8.GetBytes(chave));
             var hashValue = myhmacSHA512.ComputeHash(valor);
 
             return hashValue.Aggregate("", (current, bit) => current + bit.ToString("x2"));

@@ -1,9 +1,11 @@
 using System;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Security.Cryptography;
 using System.Text;
 using System.Windows.Forms;
 using Newtonsoft.Json.Linq;
@@ -62,10 +64,14 @@ namespace Selmetra.iContDFe.ServiceBus.Teste.Tests
         [Fact]
         public void VerMensagem_MostraEnvelopeFormatadoEComprimento()
         {
+            File.WriteAllText(arquivo, "<xProd>TV 32\", 110V</xProd>");
+            Controle<RadioButton>("radPuro").Checked = true;
             var mensagem = GetMessage();
             Clicar("btnViewMessagem");
-            Assert.Equal(frmTest.FormatJson(mensagem), Controle<TextBox>("txtRetorno").Text);
-            Assert.Contains("\"Documento\" : [", Controle<TextBox>("txtRetorno").Text);
+            var retorno = Controle<TextBox>("txtRetorno").Text;
+            Assert.Equal(frmTest.FormatJson(mensagem), retorno);
+            Assert.Contains("\"Hash\" : null", retorno);
+            Assert.Equal(File.ReadAllText(arquivo), (string)JObject.Parse(retorno)["Documento"]);
             Assert.Equal("Retorno: " + mensagem.Length, Controle<Label>("lblRetorno").Text);
         }
 
@@ -132,11 +138,38 @@ namespace Selmetra.iContDFe.ServiceBus.Teste.Tests
             Assert.Equal(hmac == null ? null : "7+" + hmac, (string)Envelope(formato)["Hash"]);
         }
 
-        [Fact]
-        public void SemArquivo_PedeParaSelecionar()
+        [Theory]
+        [InlineData("radPuro")]
+        [InlineData("radByte")]
+        public void AlgoritmoCriptografico_UsaUtf8NoDocumentoENaChave(string formato)
+        {
+            Controle<TextBox>("txtChavePrivada").Text = "chave-ç";
+            Controle<ComboBox>("cboAlgoritmoCriptografico").SelectedValue = "SHA256";
+            var hmac = new HMACSHA256(Encoding.UTF8.GetBytes("chave-ç")).ComputeHash(Encoding.UTF8.GetBytes(File.ReadAllText(arquivo)));
+            Assert.Equal("1+" + string.Concat(hmac.Select(b => b.ToString("x2"))), (string)Envelope(formato)["Hash"]);
+        }
+
+        [Theory]
+        [InlineData("btnViewMessagem")]
+        [InlineData("btnSendXML")]
+        public void SemArquivo_PedeParaSelecionar(string botao)
         {
             Controle<TextBox>("txtXML").Text = "";
-            Assert.Equal("Selecione um arquivo!", Assert.Throws<ApplicationException>(() => GetMessage()).Message);
+            string aviso = null;
+            using (var relogio = new Timer { Interval = 100 })
+            {
+                relogio.Tick += (s, e) =>
+                {
+                    var caixa = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != form);
+                    if (caixa == null) return;
+                    relogio.Stop();
+                    aviso = (string)caixa.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(caixa);
+                    caixa.Close();
+                };
+                relogio.Start();
+                Clicar(botao);
+            }
+            Assert.Equal("Selecione um arquivo!", aviso);
         }
 
         JObject EnviarAoServiceBus(string botao)
