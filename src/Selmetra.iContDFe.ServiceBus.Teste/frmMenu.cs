@@ -39,11 +39,11 @@ namespace Selmetra.iContDFe.ServiceBus.Teste
                 throw new ApplicationException("Selecione um arquivo!");
             var isByte = false;
             var envio = new DFeEnvio { Sincrono = true };
-            var alguma = "";
+            var conteudo = "";
             if (radXml.Checked)
             {
                 envio.Tipo = "xml";
-                alguma = System.IO.File.ReadAllText(txtXML.Text);
+                conteudo = System.IO.File.ReadAllText(txtXML.Text);
             }
 
             if (radJson.Checked)
@@ -52,25 +52,25 @@ namespace Selmetra.iContDFe.ServiceBus.Teste
                 var doc = new System.Xml.XmlDocument();
                 doc.XmlResolver = null;
                 doc.LoadXml(System.IO.File.ReadAllText(txtXML.Text));
-                alguma = Newtonsoft.Json.JsonConvert.SerializeXmlNode(doc);
+                conteudo = Newtonsoft.Json.JsonConvert.SerializeXmlNode(doc);
             }
 
             if (radTxt.Checked)
             {
                 envio.Tipo = "txt";
-                alguma = System.IO.File.ReadAllText(txtXML.Text);
+                conteudo = System.IO.File.ReadAllText(txtXML.Text);
             }
 
             if (radPuro.Checked)
-                envio.Documento = alguma;
+                envio.Documento = conteudo;
 
             if (radBase64.Checked)
             {
                 envio.Tipo = "base64+" + (chkZip.Checked ? "zip+": "byte+") + envio.Tipo;
                 envio.Documento = Convert.ToBase64String(
                     chkZip.Checked ? 
-                        ToZip(Encoding.UTF8.GetBytes(alguma)) :
-                        Encoding.UTF8.GetBytes(alguma)
+                        ToZip(Encoding.UTF8.GetBytes(conteudo)) :
+                        Encoding.UTF8.GetBytes(conteudo)
                     );
             }
 
@@ -79,8 +79,8 @@ namespace Selmetra.iContDFe.ServiceBus.Teste
                 isByte = true;
                 envio.Tipo = (chkZip.Checked ? "zip+" : "byte+") + envio.Tipo;
                 envio.Documento = chkZip.Checked ?
-                    ToZip(Encoding.UTF8.GetBytes(alguma)) :
-                    Encoding.UTF8.GetBytes(alguma);
+                    ToZip(Encoding.UTF8.GetBytes(conteudo)) :
+                    Encoding.UTF8.GetBytes(conteudo);
             }
 
             var resultadoHash = "";
