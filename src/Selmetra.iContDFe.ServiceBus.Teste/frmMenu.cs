@@ -278,17 +278,17 @@ namespace Selmetra.iContDFe.ServiceBus.Teste
                 foreach (int[] ind in indices)
                 {
                     int j = ind[0];
-                    int dent = ind[2];
-                    int lineBreaksCount = ind[3];
+                    int dentBefore = ind[2];
+                    int dentAfter = ind[3];
                     bool lineBreakBefore = ind[1] == -1;
                     bool lineBreakAfter = ind[1] == 1;
 
                     sb.Append(str.Substring(start, j - start));
                     if (lineBreakBefore) sb.AppendLine();
-                    if (dent > 0) sb.Append(new string(' ', dent));
+                    if (dentBefore > 0) sb.Append(new string(' ', dentBefore));
                     sb.Append(str[j]);
                     if (lineBreakAfter) sb.AppendLine();
-                    if (lineBreaksCount > 0) sb.Append(new string(' ', lineBreaksCount));
+                    if (dentAfter > 0) sb.Append(new string(' ', dentAfter));
                     start = j + 1;
                 }
                 str = sb.ToString();
