@@ -27,7 +27,7 @@ namespace Selmetra.iContDFe.ServiceBus.Teste
                 new KeyValuePair<string, string>("SHA384", "SHA384"),
                 new KeyValuePair<string, string>("SHA512", "SHA512"),
 
-            }.ToList();
+            };
             cboAlgoritmoCriptografico.DataSource = Itens;
             cboAlgoritmoCriptografico.ValueMember = "Key";
             cboAlgoritmoCriptografico.DisplayMember = "Value";
